@@ -1,6 +1,5 @@
 // Stands in for Unity: the host's part (the scene and its frame step), time, input, screen,
 // application, immediate-mode GUI and log, as far as the scripts and the start need them.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -86,15 +85,9 @@ namespace UnityEngine
                 .FirstOrDefault(c => c.Name == method && c.GetParameters().Length <= 1);
             if (m == null)
                 return;
-            try
-            {
-                if (m.Invoke(script, m.GetParameters().Length == 0 ? null : new[] { value }) is IEnumerator routine)
-                    Run(routine);
-            }
-            catch (TargetInvocationException e)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-            }
+            object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
+            if (m.Invoke(script, BindingFlags.DoNotWrapExceptions, null, args, null) is IEnumerator routine)
+                Run(routine);
         }
 
         static void Run(IEnumerator body)
@@ -121,7 +114,7 @@ namespace UnityEngine
 
     public enum KeyCode { None, Escape }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved }
 
     public struct Touch
     {

@@ -61,16 +61,11 @@ namespace UnityEngine
         }
     }
 
+    // Nothing draws here, so a rectangle keeps nothing.
     public struct Rect
     {
-        public float x, y, width, height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
         }
     }
 

@@ -173,7 +173,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1;
         public Vector3 velocity;
         public Vector3 centerOfMass;
 
@@ -183,10 +182,10 @@ namespace UnityEngine
             set { transform.position = value; }
         }
 
-        // A force over one physics step of Unity's default 0.02 s.
+        // A force over one physics step of Unity's default 0.02 s, on a mass of 1.
         public void AddForce(Vector3 force)
         {
-            velocity += force * (0.02f / mass);
+            velocity += force * 0.02f;
         }
     }
 

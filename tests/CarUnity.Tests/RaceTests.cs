@@ -19,6 +19,8 @@ public class RaceTests
     }
 
     float CarX => race.car.transform.position.x;
+    SpawnObstacle Traffic => race.spawner.GetComponent<SpawnObstacle>();
+    SpawnFuel Cans => race.spawner.GetComponent<SpawnFuel>();
 
     void StartRace()
     {
@@ -37,8 +39,7 @@ public class RaceTests
 
     void StopSpawning()
     {
-        race.spawner.GetComponent<SpawnObstacle>().enabled = false;
-        race.spawner.GetComponent<SpawnFuel>().enabled = false;
+        Traffic.enabled = Cans.enabled = false;
     }
 
     GameObject Copy(GameObject prefab, float x)
@@ -157,7 +158,7 @@ public class RaceTests
         race.Wait(2.5f);
         Assert.Equal(25, race.fuelSlider.value);
         Assert.True(race.LowFuelShows);
-        Copy(race.spawner.GetComponent<SpawnFuel>().obstacle, 128);
+        Copy(Cans.obstacle, 128);
         race.Wait(1);
         Assert.Equal(65, race.fuelSlider.value);
         Assert.False(race.LowFuelShows);
@@ -171,14 +172,14 @@ public class RaceTests
     {
         StartRace();
         AudioSource source = race.car.GetComponent<AudioSource>();
-        GameObject can = Copy(race.spawner.GetComponent<SpawnFuel>().obstacle, 128);
+        GameObject can = Copy(Cans.obstacle, 128);
         race.car.SendMessage("OnTriggerEnter", can.GetComponent<Collider>());
         race.Frame();
         Assert.Equal(100, race.fuelSlider.value);
         Assert.DoesNotContain(can, Scene.Objects());
         Assert.Equal("refill", source.played.Single().name);
         Assert.InRange(source.pitch, 0.75f, 1.5f);
-        GameObject obstacle = Copy(race.spawner.GetComponent<SpawnObstacle>().obstacle1, 128);
+        GameObject obstacle = Copy(Traffic.obstacle1, 128);
         race.car.SendMessage("OnTriggerEnter", obstacle.GetComponent<Collider>());
         race.Frame();
         Assert.Equal("crash", source.played.Last().name);
@@ -186,9 +187,9 @@ public class RaceTests
         Assert.Equal(0, Time.timeScale);
         GameObject collector = new GameObject("Collector");
         collector.AddComponent<CollectPowerUps>();
-        collector.SendMessage("OnTriggerEnter", race.zone.AddComponent<Collider>());
+        collector.SendMessage("OnTriggerEnter", (can = Copy(Cans.obstacle, 128)).GetComponent<Collider>());
         race.Frame();
-        Assert.DoesNotContain(race.zone, Scene.Objects());
+        Assert.DoesNotContain(can, Scene.Objects());
     }
 
     [Fact]
@@ -196,16 +197,16 @@ public class RaceTests
     {
         StartRace();
         race.Wait(5);
-        Copy(race.spawner.GetComponent<SpawnObstacle>().obstacle3, CarX);
+        Copy(Traffic.obstacle3, CarX);
         race.Wait(1);
-        string score = race.scoreText.text;
-        Assert.Equal("GAME OVER\nYOUR SCORE: " + score, GUI.box);
+        Assert.Equal("GAME OVER\nYOUR SCORE: " + race.scoreText.text, GUI.box);
         Assert.False(race.root.GetComponent<AudioSource>().isPlaying);
-        Assert.Equal((1000f, 1000f), (race.spawner.GetComponent<SpawnObstacle>().spawnCycleObstacle, race.spawner.GetComponent<SpawnFuel>().spawnCyclePowerup));
+        Assert.Equal((1000f, 1000f), (Traffic.spawnCycleObstacle, Cans.spawnCyclePowerup));
         Assert.Equal(0, race.road.GetComponent<GroundMovement>().speed);
         Assert.Equal(0, Time.timeScale);
-        race.car.SendMessage("OnTriggerEnter", Copy(race.spawner.GetComponent<SpawnFuel>().obstacle, 128).GetComponent<Collider>());
-        Assert.Equal(score, race.scoreText.text);
+        float fuel = race.fuelSlider.value;
+        race.car.SendMessage("OnTriggerEnter", Copy(Cans.obstacle, 128).GetComponent<Collider>());
+        Assert.Equal(fuel, race.fuelSlider.value);
         foreach (string button in new[] { "RESTART", "MAIN MENU", "EXIT GAME" })
         {
             GUI.click = button;
@@ -218,7 +219,6 @@ public class RaceTests
     [Fact]
     public void CarsAndCansAreSpawnedInLanesMoveHonkAndAreDestroyedInTheZone()
     {
-        SpawnObstacle traffic = race.spawner.GetComponent<SpawnObstacle>();
         Run(14.9f);
         Assert.DoesNotContain(Scene.Objects(), o => o.CompareTag("CarObstacle"));
         Run(0.2f);
@@ -236,10 +236,10 @@ public class RaceTests
         Assert.Contains(can.transform.position.x, new[] { 122f, 128f, 134f });
         Run(3);
         Assert.Single(Scene.Objects(), o => o.CompareTag("CarObstacle"));
-        traffic.Stop();
-        Assert.Equal(1000, traffic.spawnCycleObstacle);
-        traffic.Resume();
-        Assert.Equal(5, traffic.spawnCycleObstacle);
+        Traffic.Stop();
+        Assert.Equal(1000, Traffic.spawnCycleObstacle);
+        Traffic.Resume();
+        Assert.Equal(5, Traffic.spawnCycleObstacle);
     }
 
     [Fact]
@@ -248,10 +248,10 @@ public class RaceTests
         StartRace();
         StopSpawning();
         race.Wait(16.5f);
-        Assert.Equal(5, race.spawner.GetComponent<SpawnObstacle>().spawnCycleObstacle);
+        Assert.Equal(5, Traffic.spawnCycleObstacle);
         race.Wait(0.5f);
-        Assert.Equal(5 - 0.45f, race.spawner.GetComponent<SpawnObstacle>().spawnCycleObstacle, 3);
-        Assert.Equal(17 - 0.27f, race.spawner.GetComponent<SpawnFuel>().spawnCyclePowerup, 3);
+        Assert.Equal(5 - 0.45f, Traffic.spawnCycleObstacle, 3);
+        Assert.Equal(17 - 0.27f, Cans.spawnCyclePowerup, 3);
         Assert.Equal(1045, race.road.GetComponent<MoveTerrain>().power, 1);
     }
 
@@ -259,14 +259,12 @@ public class RaceTests
     public void LevelUpLeavesCyclesAtTheirFloors()
     {
         race.Frame();
-        SpawnObstacle traffic = race.spawner.GetComponent<SpawnObstacle>();
-        SpawnFuel fuel = race.spawner.GetComponent<SpawnFuel>();
         race.root.BroadcastMessage("LevelUp", 4f);
         race.root.BroadcastMessage("LevelUp", 2f);
-        Assert.Equal((1f, 15.8f), (traffic.spawnCycleObstacle, fuel.spawnCyclePowerup));
+        Assert.Equal((1f, 15.8f), (Traffic.spawnCycleObstacle, Cans.spawnCyclePowerup));
         race.root.BroadcastMessage("LevelUp", 12f);
         race.root.BroadcastMessage("LevelUp", 0f);
-        Assert.Equal(9.8f, fuel.spawnCyclePowerup, 3);
+        Assert.Equal(9.8f, Cans.spawnCyclePowerup, 3);
     }
 
     [Fact]
