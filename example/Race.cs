@@ -64,7 +64,7 @@ public class Race
         traffic.obstacle3 = Traffic<ObstacleRotate>("Van", 90);
         GameObject can = Body(Scene.Prefab("Powerup"), "FuelCan", 128, 100, 0);
         can.AddComponent<Powerup>().objectSpeed = 2;
-        traffic.gameObject.AddComponent<SpawnFuel>().obstacle = can;
+        race.spawner.AddComponent<SpawnFuel>().obstacle = can;
 
         GameObject piece = Body(Scene.Prefab("Road"), "Untagged", 128, 0, 0);
         Child<Collider>(piece, "Terrain", 0).gameObject.tag = "Terrain";

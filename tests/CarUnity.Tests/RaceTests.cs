@@ -14,7 +14,9 @@ public class RaceTests
     {
         Application.platform = RuntimePlatform.LinuxPlayer;
         Application.quit = false;
+        Input.mouseHeld = false;
         Input.touches.Clear();
+        Input.axes.Clear();
         race = Race.Build();
     }
 
@@ -140,7 +142,6 @@ public class RaceTests
         Input.axes["Horizontal"] = 1;
         Input.axes["Vertical"] = -1;
         Scene.Step(0.5f);
-        Input.axes.Clear();
         Assert.Equal(new Vector3(-2.5f, 0, 2.5f), car.transform.position);
     }
 
