@@ -149,9 +149,10 @@ public class Race
         string line;
         while (GUI.box == null && (line = Console.ReadLine()) != null)
         {
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (line.Trim() == "left" || line.Trim() == "right")
-                race.Click(line.Trim() == "left" ? 0 : Screen.width - 1);
+            string move = line.Trim();
+            string[] words = move.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (move == "left" || move == "right")
+                race.Click(move == "left" ? 0 : Screen.width - 1);
             else if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
                 race.Wait(seconds);
             else
@@ -159,7 +160,7 @@ public class Race
                 Console.WriteLine("unknown move, skipped: " + line);
                 continue;
             }
-            Console.WriteLine(line.Trim() + ": " + race.Hud());
+            Console.WriteLine(move + ": " + race.Hud());
         }
         while (GUI.box == null)
             race.Frame();
