@@ -229,7 +229,7 @@ public class RaceTests
         float z = car.transform.position.z;
         Run(1.6f);
         Assert.Equal(z + 160, car.transform.position.z, 1);
-        Assert.Equal("horn", car.GetComponent<AudioSource>().played.First().name);
+        Assert.Equal("horn", car.GetComponent<AudioSource>().played.Single().name);
         race.zone.SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
         Run(0.4f);
         Assert.DoesNotContain(car, Scene.Objects());
@@ -296,8 +296,11 @@ public class RaceTests
         Input.keyDown = KeyCode.Escape;
         race.Frame();
         float time = Time.time;
+        GameObject[] moving = { race.police, Copy(Cans.obstacle, 122), Copy(Traffic.obstacle1, 122), Copy(Traffic.obstacle3, 134) };
+        Vector3[] at = moving.Select(o => o.transform.position).ToArray();
         race.Wait(1);
         Assert.Equal(time, Time.time);
+        Assert.Equal(at, moving.Select(o => o.transform.position));
         GameObject menu = Scene.Objects().Single(o => o.name == "PauseMenu(Clone)");
         Assert.True(menu.GetComponent<Canvas>().enabled);
         menu.SendMessage("ResumePress");

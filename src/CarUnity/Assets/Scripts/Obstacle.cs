@@ -14,6 +14,6 @@ public class Obstacle : MonoBehaviour
   public virtual void Update()
   {
         initialSpeed = objectSpeed;
-        transform.Translate(0, 0, objectSpeed);
+        transform.Translate(0, 0, objectSpeed * Time.timeScale);
   }
 }

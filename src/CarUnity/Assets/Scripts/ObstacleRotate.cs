@@ -14,6 +14,6 @@ public class ObstacleRotate : MonoBehaviour
 
     public virtual void Update()
     {
-        transform.Translate(objectSpeed, 0, 0);
+        transform.Translate(objectSpeed * Time.timeScale, 0, 0);
   }
 }

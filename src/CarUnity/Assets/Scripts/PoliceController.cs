@@ -21,7 +21,7 @@ public class PoliceController : MonoBehaviour
     {
         if (!isCatched)
         {
-            transform.Translate(0, 0, objectSpeed);
+            transform.Translate(0, 0, objectSpeed * Time.timeScale);
         }
         else
         {

@@ -12,6 +12,6 @@ public class Powerup : MonoBehaviour
 
     public virtual void Update()
     {
-        transform.Translate(0, 0, objectSpeed);
+        transform.Translate(0, 0, objectSpeed * Time.timeScale);
     }
 }

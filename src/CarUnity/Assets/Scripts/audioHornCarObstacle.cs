@@ -21,8 +21,9 @@ public class audioHornCarObstacle : MonoBehaviour
     {
         var zPos = gameObject.GetComponent<Rigidbody>().position.z;
         print("zPos: " + zPos);
-        if (zPos > 250)
+        if (zPos > 250 && !hasTouched)
         {
+            hasTouched = true;
             print("Entro");
             var rand = UnityEngine.Random.Range(1.2f, 1.7f);
             source.PlayOneShot(horn, rand);
