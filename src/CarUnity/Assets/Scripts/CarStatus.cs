@@ -27,40 +27,37 @@ public class CarStatus : MonoBehaviour
 
     public virtual void Start()
     {
-        CarStatus CarStatus = this;
-        CarStatus.fuel = 100;
-        CarStatus.refreshGui();
+        fuel = 100;
+        refreshGui();
     }
 
     public virtual void Update()
     {
-        CarStatus CarStatus = this;
-        if (!CarStatus.controlsAreEnabled)
+        if (!controlsAreEnabled)
             return;
-        if (CarStatus.fuel <= 0)
-            CarStatus.SendMessageUpwards("GameOver", CarStatus.distanceTraveled);
-        CarStatus.distanceTraveled += Time.deltaTime * 3;
-        CarStatus.fuelDeductionCycleDistance -= Time.deltaTime * 4;
-        if (CarStatus.fuelDeductionCycleDistance <= 0)
+        if (fuel <= 0)
+            SendMessageUpwards("GameOver", distanceTraveled);
+        distanceTraveled += Time.deltaTime * 3;
+        fuelDeductionCycleDistance -= Time.deltaTime * 4;
+        if (fuelDeductionCycleDistance <= 0)
         {
-            CarStatus.fuel -= CarStatus.fuelDeduction;
-            CarStatus.fuelDeductionCycleDistance = 10;
+            fuel -= fuelDeduction;
+            fuelDeductionCycleDistance = 10;
         }
-        CarStatus.refreshGui();
+        refreshGui();
     }
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        CarStatus CarStatus = this;
         if (other.gameObject.CompareTag("FuelCan"))
         {
-            CarStatus.fuel += CarStatus.fuelReFill;
-            if (CarStatus.fuel > 100)
-                CarStatus.fuel = 100;
-            CarStatus.refreshGui();
+            fuel += fuelReFill;
+            if (fuel > 100)
+                fuel = 100;
+            refreshGui();
         }
         else if (other.gameObject.CompareTag("CarObstacle"))
-            CarStatus.SendMessageUpwards("GameOver", CarStatus.distanceTraveled);
+            SendMessageUpwards("GameOver", distanceTraveled);
         UnityEngine.Object.Destroy(other.gameObject);
     }
 
