@@ -87,7 +87,7 @@ public class GameControl : MonoBehaviour
       qttyFuel = UnityBuiltins.parseInt(fuel);
       if (!isGameOver)
       {
-          scoreText.text = UnityBuiltins.parseInt(score).ToString();
+          scoreText.text = score.ToString();
           fuelSlider.value = qttyFuel;
       }
   }
@@ -102,11 +102,8 @@ public class GameControl : MonoBehaviour
 
   public virtual void CarCatchUp()
   {
-      GameObject cloneCar = null;
-      Vector3 vector1 = policeCar.transform.position;
-      Quaternion quaternion1 = policeCar.transform.rotation;
-      cloneCar = (GameObject)UnityEngine.Object.Instantiate(policeCar, new Vector3(122f, 0.31f, 370f), quaternion1);
-      PoliceController car = (PoliceController)cloneCar.GetComponent(typeof(PoliceController));
+      GameObject cloneCar = (GameObject)UnityEngine.Object.Instantiate(policeCar, new Vector3(122f, 0.31f, 370f), policeCar.transform.rotation);
+      PoliceController car = cloneCar.GetComponent<PoliceController>();
       car.PoliceCatchUpCar();
   }
 

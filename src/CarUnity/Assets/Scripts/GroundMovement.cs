@@ -9,7 +9,7 @@ public class GroundMovement : MonoBehaviour
     public virtual void Update()
     {
         var offset = Time.time * speed;
-        ((Renderer)GetComponent("Renderer")).material.mainTextureOffset = new Vector2(0, offset);
+        GetComponent<Renderer>().material.mainTextureOffset = new Vector2(0, offset);
   }
 
   public virtual void Stop()

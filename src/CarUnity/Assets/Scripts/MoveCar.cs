@@ -12,7 +12,7 @@ public class MoveCar : MonoBehaviour
 
     public virtual void Start()
     {
-        ((Rigidbody)GetComponent("Rigidbody")).centerOfMass = new Vector3(0, -0.5f, -0.3f);
+        GetComponent<Rigidbody>().centerOfMass = new Vector3(0, -0.5f, -0.3f);
     }
 
     public virtual void Update()

@@ -18,7 +18,7 @@ public class PauseMenu : MonoBehaviour
 
     public virtual void ResumePress()
     {
-        ((Canvas)GetComponent<Canvas>()).enabled = false;
+        GetComponent<Canvas>().enabled = false;
         Time.timeScale = 1;
     }
 

@@ -14,14 +14,14 @@ public class StartMenu : MonoBehaviour
 
     public virtual void Start()
     {
-        quitMenu = ((Canvas)quitMenu.GetComponent("Canvas"));
-        credits = ((Canvas)credits.GetComponent("Canvas"));
+        quitMenu = quitMenu.GetComponent<Canvas>();
+        credits = credits.GetComponent<Canvas>();
         startText = startText.GetComponent<Button>();
         creditsText = creditsText.GetComponent<Button>();
         controlsText = controlsText.GetComponent<Button>();
         exitText = exitText.GetComponent<Button>();
-        ((Behaviour)quitMenu).enabled = false;
-        ((Behaviour)credits).enabled = false;
+        quitMenu.enabled = false;
+        credits.enabled = false;
     }
 
     public virtual void Update()
@@ -32,32 +32,32 @@ public class StartMenu : MonoBehaviour
 
     public virtual void ExitPress()
     {
-        ((Behaviour)quitMenu).enabled = true;
-        ((Behaviour)credits).enabled = false;
-        ((Behaviour)startText).enabled = false;
-        ((Behaviour)creditsText).enabled = false;
-        ((Behaviour)controlsText).enabled = false;
-        ((Behaviour)exitText).enabled = false;
+        quitMenu.enabled = true;
+        credits.enabled = false;
+        startText.enabled = false;
+        creditsText.enabled = false;
+        controlsText.enabled = false;
+        exitText.enabled = false;
     }
 
     public virtual void NoPress()
     {
-        ((Behaviour)quitMenu).enabled = false;
-        ((Behaviour)credits).enabled = false;
-        ((Behaviour)startText).enabled = true;
-        ((Behaviour)creditsText).enabled = true;
-        ((Behaviour)controlsText).enabled = true;
-        ((Behaviour)exitText).enabled = true;
+        quitMenu.enabled = false;
+        credits.enabled = false;
+        startText.enabled = true;
+        creditsText.enabled = true;
+        controlsText.enabled = true;
+        exitText.enabled = true;
     }
 
     public virtual void Credits()
     {
-        ((Behaviour)credits).enabled = true;
-        ((Behaviour)quitMenu).enabled = false;
-        ((Behaviour)startText).enabled = false;
-        ((Behaviour)creditsText).enabled = false;
-        ((Behaviour)controlsText).enabled = false;
-        ((Behaviour)exitText).enabled = false;
+        credits.enabled = true;
+        quitMenu.enabled = false;
+        startText.enabled = false;
+        creditsText.enabled = false;
+        controlsText.enabled = false;
+        exitText.enabled = false;
     }
 
     public virtual void Controls()
@@ -67,12 +67,12 @@ public class StartMenu : MonoBehaviour
 
     public virtual void GoBack()
     {
-        ((Behaviour)credits).enabled = false;
-        ((Behaviour)quitMenu).enabled = false;
-        ((Behaviour)startText).enabled = true;
-        ((Behaviour)creditsText).enabled = true;
-        ((Behaviour)controlsText).enabled = true;
-        ((Behaviour)exitText).enabled = true;
+        credits.enabled = false;
+        quitMenu.enabled = false;
+        startText.enabled = true;
+        creditsText.enabled = true;
+        controlsText.enabled = true;
+        exitText.enabled = true;
     }
 
     public virtual void StartGame()
