@@ -17,12 +17,10 @@ public class MoveCar : MonoBehaviour
 
     public virtual void Update()
     {
-        var translationFer = Input.GetAxis("Horizontal");
+        var translationX = Input.GetAxis("Horizontal");
         var translationZ = Input.GetAxis("Vertical");
 
-        var translationFer2 = -translationFer * speed * Time.deltaTime;
-        var translationZ2 = -translationZ * speed * Time.deltaTime;
-        transform.Translate(translationFer2, 0, translationZ2);
+        transform.Translate(-translationX * speed * Time.deltaTime, 0, -translationZ * speed * Time.deltaTime);
 
     }
 }

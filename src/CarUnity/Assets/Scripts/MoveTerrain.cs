@@ -25,8 +25,8 @@ public class MoveTerrain : MonoBehaviour
 
     public virtual void spawnTerrain()
     {
-        var nuevotronco = (GameObject)UnityEngine.Object.Instantiate(terrainToSpawn, positionToSpawn, rotation);
-        nuevotronco.GetComponent<Rigidbody>().AddForce(new Vector3(0, 0, power));
+        var newTerrain = (GameObject)UnityEngine.Object.Instantiate(terrainToSpawn, positionToSpawn, rotation);
+        newTerrain.GetComponent<Rigidbody>().AddForce(new Vector3(0, 0, power));
     }
 
     public virtual void OnTriggerEnter(Collider other)
