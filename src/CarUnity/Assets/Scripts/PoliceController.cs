@@ -26,7 +26,6 @@ public class PoliceController : MonoBehaviour
         else
         {
             Vector3 v;
-            v = default(Vector3);
             v = ((Rigidbody)GetComponent("Rigidbody")).position;
             v.z = Mathf.MoveTowards(v.z, zCatchedPosition, drift * Time.deltaTime);
             ((Rigidbody)GetComponent("Rigidbody")).position = v;
@@ -38,7 +37,6 @@ public class PoliceController : MonoBehaviour
         isCatched = true;
         objectSpeed = 0.09f;
         Vector3 v;
-        v = default(Vector3);
         v = ((Rigidbody)GetComponent("Rigidbody")).position;
         v.z = Mathf.MoveTowards(v.z, zCatchedPosition, drift * Time.deltaTime);
         ((Rigidbody)GetComponent("Rigidbody")).position = v;
